@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour yet; all three Unity callbacks are empty.
+/// </summary>
+public class Mobile : MonoBehaviour
+{
+    void Awake()
+    {
+
+    }
+
+    void Start()
+    {
+
+    }
+
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}
