@@ -27,8 +27,8 @@ public class PillarAnimationControlling : MonoBehaviour
     {
         string animationName = null;
 
-        // Exact zero is reached because Repairable clamps health at 0. Play restarts the clip
-        // every frame while the pillar is dead.
+        // Exact zero is reached because Repairable clamps health at 0. Playing the clip every
+        // frame while the pillar is dead lets it go on.
         if (this.repairable.HealthPercentage == 0) { animationName = this.collapsingAnimationClip.name; this.animator.enabled = true; this.animator.Play(animationName); }
 
         if (this.repairable.HealthPercentage == 0)
