@@ -4,6 +4,10 @@ public class Repairing : MonoBehaviour
 {
     [SerializeField] private float repairRate = 1;
     /// <summary>
+    /// How near a Repairable must be to be repaired; 3 covers a pillar from the middle of its cell.
+    /// </summary>
+    [SerializeField] private float reach = 3;
+    /// <summary>
     /// Set every frame by Controllable from the E key.
     /// </summary>
     private bool now;
@@ -22,17 +26,30 @@ public class Repairing : MonoBehaviour
 
     void Start()
     {
+        this.animator = this.gameObject.transform.GetChild(0).gameObject.GetComponent<Animator>();
     }
 
     // Update is called once per frame
     void Update()
     {
+        if (this.now) { this.repair(); }
     }
 
     /// <summary>
-    /// This method is empty.
+    /// Repairs the nearest Repairable within reach and plays the repairing clip; with none in reach, does nothing.
     /// </summary>
     private void repair()
     {
+        Repairable nearest = null;
+        float nearestDistance = this.reach;
+        foreach (var repairable in FindObjectsOfType<Repairable>())
+        {
+            float distance = Vector3.Distance(repairable.transform.position, this.transform.position);
+            if (distance <= nearestDistance) { nearest = repairable; nearestDistance = distance; }
+        }
+
+        if (nearest == null) { return; }
+        nearest.repair(this);
+        this.animator.Play(this.repairingAnimationClip.name);
     }
 }

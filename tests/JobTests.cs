@@ -133,6 +133,21 @@ public class JobTests
     }
 
     [Fact]
+    public void HoldingERepairsTheNearestLivingPillarInReachUpToItsMaximum()
+    {
+        WalkToCell45();
+        Repairable inReach = Pillars[2], outOfReach = Pillars[3];
+        Play(60, "e");
+        Assert.Equal(0.901f, inReach.HealthPercentage, 3);
+        Assert.Equal(Pillars[0].HealthPercentage, outOfReach.HealthPercentage);
+        Play(60, "e");
+        Assert.Equal(1, inReach.HealthPercentage);
+        Play(1000);
+        Play(1, "e");
+        Assert.Equal(0, inReach.HealthPercentage);
+    }
+
+    [Fact]
     public void StartPlaysTypedLinesAndSkipsOnesItCannotRead()
     {
         Console.SetIn(new StringReader("60\n60, Vertical=x\n60, Vertical=1\n"));
