@@ -7,6 +7,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         private readonly List<Component> components = new();
+        private bool activeSelf = true;
 
         public GameObject(string name)
         {
@@ -16,7 +17,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; }
-        public bool activeSelf { get; private set; } = true;
 
         public void SetActive(bool value)
         {
