@@ -91,7 +91,7 @@ public static class Program
     }
 
     // Sets serialized private fields as Unity's loader does.
-    private static void Set(Component component, params (string Name, object Value)[] fields)
+    internal static void Set(Component component, params (string Name, object Value)[] fields)
     {
         foreach (var field in fields)
         {

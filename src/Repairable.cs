@@ -7,7 +7,7 @@ public class Repairable : MonoBehaviour
     [Range(0.0f, 1000.0f)] [SerializeField] private int healthDecreaseRatePerSecond;
     [Range(0.0f, 10.0f)] [SerializeField] private double repairRateMultiplier = 1;
     [Range(0.0f, 1000.0f)] [SerializeField] private int maxHealth;
-    [Range(0.0f, 1000.0f)] [SerializeField] private int health;
+    [Range(0.0f, 1000.0f)] [SerializeField] private float health;
 
     void Awake()
     {
@@ -21,16 +21,14 @@ public class Repairable : MonoBehaviour
 
     void Update()
     {
-        // The cast truncates, so if rate times deltaTime stays below 1, as with 30 per second at
-        // 60 fps, no health is lost.
-        this.health -= (int)(this.healthDecreaseRatePerSecond * Time.deltaTime);
+        this.health -= this.healthDecreaseRatePerSecond * Time.deltaTime;
         this.health = Mathf.Max(this.health, 0);
     }
 
     public void repair(Repairing repairer)
     {
         // Dead objects cannot be repaired. The amount is added per call, not scaled by time.
-        if (health > 0) { this.health += (int)(this.repairRateMultiplier * repairer.RepairRate); }
+        if (health > 0) { this.health += (float)(this.repairRateMultiplier * repairer.RepairRate); }
         this.health = Mathf.Clamp(this.health, 0, this.maxHealth);
     }
 

@@ -58,7 +58,7 @@ public class JobTests
         AssertNear(new Vector3(0, 90, 0), tiles[1].GetChild(2).rotation.eulerAngles);
         Assert.Equal(18, Pillars.Length);
         AssertNear(new Vector3(20.5f, 1.5f, -19.5f), Pillars[2].transform.position);
-        AssertNear(new Vector3(22, 1, -2), Player.position);
+        AssertNear(new Vector3(22, 2.5f, -2), Player.position);
         AssertNear(new Vector3(0, 180, 0), Player.rotation.eulerAngles);
     }
 
@@ -86,8 +86,11 @@ public class JobTests
     [Fact]
     public void HealthDecaysAtItsRateEachSecondAndStopsAtZero()
     {
-        Play(61);
+        Play(1);
+        Program.Set(Pillars[1], ("healthDecreaseRatePerSecond", 30));
+        Play(60);
         Assert.Equal(0.94f, Pillars[0].HealthPercentage, 3);
+        Assert.Equal(0.97f, Pillars[1].HealthPercentage, 3);
         Assert.Equal(0.878f, Robot.HealthPercentage, 3);
         Play(449);
         Assert.Equal(0, Robot.HealthPercentage);
@@ -137,8 +140,9 @@ public class JobTests
     {
         WalkToCell45();
         Repairable inReach = Pillars[2], outOfReach = Pillars[3];
+        Program.Set(inReach, ("repairRateMultiplier", 1.5));
         Play(60, "e");
-        Assert.Equal(0.901f, inReach.HealthPercentage, 3);
+        Assert.Equal(0.991f, inReach.HealthPercentage, 3);
         Assert.Equal(Pillars[0].HealthPercentage, outOfReach.HealthPercentage);
         Play(60, "e");
         Assert.Equal(1, inReach.HealthPercentage);

@@ -24,8 +24,6 @@ namespace UnityEngine
     {
         public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
 
-        public static int Clamp(int value, int min, int max) => Math.Clamp(value, min, max);
-
-        public static int Max(int a, int b) => Math.Max(a, b);
+        public static float Max(float a, float b) => Math.Max(a, b);
     }
 }
