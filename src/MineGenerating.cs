@@ -14,14 +14,14 @@ public class MineGenerating : MonoBehaviour
     /// <summary>
     /// Scale factor shared by wall offsets, so all wall positions change together when it does.
     /// </summary>
-    private const float k = 1.6f;
+    private const float wallScale = 1.6f;
 
     private readonly Dictionary<char, Vector3> wallLocations = new()
     {
-        {'N', new Vector3(0, 0.5f * k * k, 0)},
-        {'E', new Vector3(-3.5f * k, 0.5f * k * k, -3.5f * k - k * k)},
-        {'S', new Vector3(0, 0.5f * k * k, 0 - k)},
-        {'W', new Vector3(0 - k, 0.5f * k * k, 0)},
+        {'N', new Vector3(0, 0.5f * wallScale * wallScale, 0)},
+        {'E', new Vector3(-3.5f * wallScale, 0.5f * wallScale * wallScale, -3.5f * wallScale - wallScale * wallScale)},
+        {'S', new Vector3(0, 0.5f * wallScale * wallScale, 0 - wallScale)},
+        {'W', new Vector3(0 - wallScale, 0.5f * wallScale * wallScale, 0)},
     };
 
     private readonly Dictionary<char, Quaternion> wallDirections = new()
