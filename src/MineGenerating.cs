@@ -20,16 +20,16 @@ public class MineGenerating : MonoBehaviour
     {
         {'N', new Vector3(0, 0.5f * wallScale * wallScale, 0)},
         {'E', new Vector3(-3.5f * wallScale, 0.5f * wallScale * wallScale, -3.5f * wallScale - wallScale * wallScale)},
-        {'S', new Vector3(0, 0.5f * wallScale * wallScale, 0 - wallScale)},
-        {'W', new Vector3(0 - wallScale, 0.5f * wallScale * wallScale, 0)},
+        {'S', new Vector3(0, 0.5f * wallScale * wallScale, -wallScale)},
+        {'W', new Vector3(-wallScale, 0.5f * wallScale * wallScale, 0)},
     };
 
     private readonly Dictionary<char, Quaternion> wallDirections = new()
     {
-        {'N', Quaternion.Euler(0, 0 - 90 * 3, 0)},
-        {'E', Quaternion.Euler(0, 0 - 90 * 2, 0)},
-        {'S', Quaternion.Euler(0, 0 - 90 * 1, 0)},
-        {'W', Quaternion.Euler(0, 0 - 90 * 0, 0)},
+        {'N', Quaternion.Euler(0, -90 * 3, 0)},
+        {'E', Quaternion.Euler(0, -90 * 2, 0)},
+        {'S', Quaternion.Euler(0, -90 * 1, 0)},
+        {'W', Quaternion.Euler(0, -90 * 0, 0)},
     };
 
     /// <summary>
