@@ -196,5 +196,5 @@ public class MineGenerating : MonoBehaviour
     /// The slot splits into column t%4 and row t/4. Slot 12 gives (-1.5, 1.5, -1.5) and slot 3
     /// gives (1.5, 1.5, 1.5).
     /// </summary>
-    static Vector3 getPillarPosition(int t) => new(-1.5f + t % 4, 1.5f, 1.5f - (float)(t / 4));
+    static Vector3 getPillarPosition(int t) => new(-1.5f + t % 4, 1.5f, 1.5f - t / 4);
 }

@@ -25,11 +25,9 @@ public class PillarAnimationControlling : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        string animationName = null;
-
         // Exact zero is reached because Repairable clamps health at 0. Playing the clip every
         // frame while the pillar is dead lets it go on.
-        if (this.repairable.HealthPercentage == 0) { animationName = this.collapsingAnimationClip.name; this.animator.enabled = true; this.animator.Play(animationName); }
+        if (this.repairable.HealthPercentage == 0) { this.animator.enabled = true; this.animator.Play(this.collapsingAnimationClip.name); }
 
         if (this.repairable.HealthPercentage == 0)
         {

@@ -35,6 +35,6 @@ public class Repairable : MonoBehaviour
     public float HealthPercentage
     {
         // A maxHealth of 0 gives NaN, or infinity if health exceeds it.
-        get { return (float)this.health / this.maxHealth; }
+        get { return this.health / this.maxHealth; }
     }
 }
