@@ -128,7 +128,7 @@ public class MineGenerating : MonoBehaviour
         }
 
         // The player spawns one unit above cell (0, 5), which is in the map.
-        PlacePlayer(this.transform.position + getCellPosition(0, 5) + new Vector3(0, 1, 0), startingAngle);
+        PlacePlayer(this.transform.position + getCellPosition(0, 5) + Vector3.up, startingAngle);
     }
 
     // Update is called once per frame
