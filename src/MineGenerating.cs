@@ -193,8 +193,8 @@ public class MineGenerating : MonoBehaviour
     /// </summary>
     static Vector3 getCellPosition(int i, int j) => new(j * 4 + 2, 0, -(i * 4 + 2));
     /// <summary>
-    /// The slot splits into column t%4 and row t/4. Slot 12 gives (-1.5, 1.5, -1.5) and slot 3
-    /// gives (1.5, 1.5, 1.5).
+    /// The slot splits into column slot % 4 and row slot / 4. Slot 12 gives (-1.5, 1.5, -1.5)
+    /// and slot 3 gives (1.5, 1.5, 1.5).
     /// </summary>
-    static Vector3 getPillarPosition(int t) => new(-1.5f + t % 4, 1.5f, 1.5f - t / 4);
+    static Vector3 getPillarPosition(int slot) => new(-1.5f + slot % 4, 1.5f, 1.5f - slot / 4);
 }
